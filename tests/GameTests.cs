@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,7 @@ public class GameTests {
 		Host.Register();
 		Application.LoadLevel(level);
 		Host.Take(seconds);
-		return Host.Enemies().Length > 0 ? Host.Enemies()[0] : null;
+		return Host.Enemies().FirstOrDefault();
 	}
 
 	static float Distance (Component a) => (a.transform.position - Host.player.transform.position).magnitude;
