@@ -5,6 +5,7 @@ public class EnemyAttack : MonoBehaviour
 	int attackHash = Animator.StringToHash("Attack");
 
 	public int attackDamage = 100;
+	public float timeBetweenAttacks = 0.5f;
 
 	Animator anim;
 	GameObject player;
@@ -47,7 +48,7 @@ public class EnemyAttack : MonoBehaviour
 	{
 		timer += Time.deltaTime;
 		
-		if(playerInRange)
+		if(playerInRange && timer >= timeBetweenAttacks)
 		{
 			Attack ();
 		}

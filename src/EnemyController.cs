@@ -10,6 +10,6 @@ public class EnemyController : MonoBehaviour {
 
 	public void DestroyMyself()
 	{
-		Destroy(this,3);
+		Destroy(gameObject,3);
 	}
 }

@@ -40,6 +40,10 @@ public class GameTests {
 		new GameObject("Rock", typeof(CapsuleCollider)) { transform = { position = enemy.transform.position } };
 		Host.Take("0.1");
 		Assert.False(anim.GetBool("Attack"));
+		enemy.GetComponent<EnemyAttack>().attackDamage = 10;
+		enemy.transform.position = Host.player.transform.position;
+		Host.Take("0.5");
+		Assert.Equal(90, Host.player.currentHealth);
 		Host.Take("9");
 		Assert.True(anim.GetBool("Attack"));
 		Assert.Equal(0, Host.player.currentHealth);
@@ -146,9 +150,8 @@ public class GameTests {
 		Assert.True(enemy.GetComponent<Rigidbody>().velocity.z < 0);
 		Host.Take("DestroyMyself");
 		Host.Take("2.9");
-		Assert.NotNull(enemy.GetComponent<EnemyController>());
-		Host.Take("0.2");
-		Assert.Null(enemy.GetComponent<EnemyController>());
 		Assert.Contains(enemy, Host.Enemies());
+		Host.Take("0.2");
+		Assert.Empty(Host.Enemies());
 	}
 }
