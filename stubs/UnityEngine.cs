@@ -281,11 +281,10 @@ namespace UnityEngine {
 		}
 
 		internal static void Remove (Object o) {
-			if (o is GameObject g) {
-				if (!scene.Remove(g)) return;
+			if (o is GameObject g && scene.Remove(g)) {
 				g.children.ForEach(Remove);
 				foreach (var b in g.components.OfType<MonoBehaviour>()) b.Call("OnDisable");
-			} else if (((Component)o).gameObject.components.Remove((Component)o)) (o as MonoBehaviour)?.Call("OnDisable");
+			}
 		}
 	}
 }
