@@ -23,7 +23,7 @@ public class EnemyManager : MonoBehaviour {
     void Spawn(){
         // The integer Range excludes the max, giving 0..Length-1, so at least one spawn point is
         // required.
-        int spawntpointindex = Random.Range(0, spawnPoints.Length);
-        Instantiate(enemy, spawnPoints[spawntpointindex].position, spawnPoints[spawntpointindex].rotation);
+        int spawnPointIndex = Random.Range(0, spawnPoints.Length);
+        Instantiate(enemy, spawnPoints[spawnPointIndex].position, spawnPoints[spawnPointIndex].rotation);
     }
 }

@@ -18,7 +18,7 @@ public class GunController : MonoBehaviour {
 
 	public Image zoomScope;
 	public Transform ShootDrection;
-	private bool shootButonClicked = false;
+	private bool shootButtonClicked = false;
 	public Transform ShootPoint;
 	 
 	private Vector3 ShootPointScale; 

@@ -23,10 +23,10 @@ public class TextHelper : MonoBehaviour {
 		// Screen sizes are divided by floats; for example 1600x960 gives factors of 2 and 2.
 		float rw = Screen.width / origW;
 		float rh = Screen.height / origH;
-		foreach (GUITexture noobiePants in guiTextureList) {
-			Rect p = noobiePants.pixelInset;
+		foreach (GUITexture texture in guiTextureList) {
+			Rect p = texture.pixelInset;
 			// The inset is scaled from its current value, so this runs once in Start.
-			noobiePants.pixelInset = new Rect (p.xMin * rw, p.yMin * rh, p.width * rw, p.height * rh);
+			texture.pixelInset = new Rect (p.xMin * rw, p.yMin * rh, p.width * rw, p.height * rh);
 		}
 	}
 
