@@ -76,7 +76,7 @@ public class GunController : MonoBehaviour {
 			Camera.main.fieldOfView = Mathf.Lerp (Camera.main.fieldOfView, zoomFov, Time.deltaTime * smoothness);
 			// Scaling to zero hides the shoot point's parent while scoped; the cached scale
 			// restores it.
-			ShootPoint.parent.localScale = new Vector3(0,0,0);
+			ShootPoint.parent.localScale = Vector3.zero;
 		} else {
 			zoomScope.enabled = false;
 			Camera.main.fieldOfView = Mathf.Lerp (Camera.main.fieldOfView, defaultFov, Time.deltaTime * smoothness);
